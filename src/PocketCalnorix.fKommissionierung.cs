@@ -10,7 +10,6 @@ namespace PocketCalnorix
     using Pocket.ACS.Radix.BenutzerNS;
     using Pocket.ACS.Radix.StammdatenNS;
     using Pocket.ACS.Radix.VerkaufNS;
-    using Pocket.ACS.Radix.Shared.Extensions;
 
     /// <summary>The fk kommissionierung.</summary>
     public class fKommissionierung: Form

@@ -335,7 +335,7 @@ namespace PocketCalnorix
 
         private void btUmlagerungZuSorter_Click(object sender, EventArgs e)
         {
-            fMainKommissionierung f = new fMainKommissionierung();
+            fKommissionierung f = new fKommissionierung();
             f.ShowDialog();
         }
 

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Pocket.ACS.Radix;
 using Pocket.ACS.Radix.ProduktionNS;
-using PocketCalnorixTechnik;
+using static PocketCalnorix.PocketCalnorixTechnik;
 
 // ReSharper disable once CheckNamespace
 namespace PocketCalnorix

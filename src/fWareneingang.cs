@@ -1,7 +1,8 @@
-using PocketCalnorixTechnik;
+using static PocketCalnorix.PocketCalnorixTechnik;
 using Pocket.ACS.Radix;
 using Pocket.ACS.Radix.LagerNS;
 using Pocket.ACS.Radix.StammdatenNS;
+using ServiceResult = Pocket.ACS.Radix.LagerNS.ServiceResult;
 using System;
 using System.ComponentModel;
 using System.Drawing;
