@@ -537,13 +537,11 @@ namespace PocketCalnorix
                             }
                             else
                             {
-                                // On failure, eCheck is still empty here unless the bin check
-                                // above returned a message that the user confirmed, so laInfo may
-                                // be cleared instead of showing the service error. The serial
-                                // field is emptied so a rescan can follow.
+                                // On failure the service's message is shown. The serial field
+                                // is emptied so a rescan can follow.
                                 this.edSeriennummer.Text = "";
                                 this.edSeriennummer.Focus();
-                                this.laInfo.Text = eCheck;
+                                this.laInfo.Text = Common.GetErrorFromServiceResult(sr, "DE");
                             }
                         }
                     }

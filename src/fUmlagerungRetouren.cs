@@ -145,7 +145,6 @@ namespace PocketCalnorix
                 {
                     laInfo.Text = "Zielstellplatz scannen";
                 }
-                oStellplatzHelperZiel.Clear();
                 edStellplatzZiel.Focus();
                 return;
             }
