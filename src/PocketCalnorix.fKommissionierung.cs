@@ -1042,7 +1042,7 @@ namespace PocketCalnorix
                 {
                     sError = Common.GetErrorFromServiceResult(oRetResult, "DE");
                 }
-                fError oError = new fError(sError, sError, @"Fehler");
+                using fError oError = new fError(sError, sError, @"Fehler");
                 oError.ShowDialog();
             }
             else
@@ -1052,7 +1052,7 @@ namespace PocketCalnorix
                 // returns OK. That choice is logged.
                 if ((liLadelistebewDifferenzen != null) && (liLadelistebewDifferenzen.Length > 0))
                 {
-                    var frm = new fLadelisteDifferenzen(liLadelistebewDifferenzen);
+                    using var frm = new fLadelisteDifferenzen(liLadelistebewDifferenzen);
                     bAusliefern = frm.ShowDialog() == DialogResult.OK;
 
                     if (bAusliefern)
@@ -1091,7 +1091,7 @@ namespace PocketCalnorix
                             else
                             {
                                 BenutzerProxy.Try(q => q.CreateProtokollEintrag(oUserContextBenutzer, "PDAKommissionierung", "Ausliefern", uCalnorix.GetProtokollZusatztext($"Fehler: {Pocket.ACS.Radix.Common.GetErrorFromServiceResult(oResult, "DE")}")));
-                                fError oError = new fError(Pocket.ACS.Radix.Common.GetErrorFromServiceResult(oResult, "DE"), Pocket.ACS.Radix.Common.GetErrorFromServiceResult(oResult, "DE"), "Information");
+                                using fError oError = new fError(Pocket.ACS.Radix.Common.GetErrorFromServiceResult(oResult, "DE"), Pocket.ACS.Radix.Common.GetErrorFromServiceResult(oResult, "DE"), "Information");
                                 oError.ShowDialog();
                             }
                         }

@@ -223,7 +223,7 @@ namespace PocketCalnorix
             // ends the process.
             if (string.IsNullOrEmpty(PocketCalnorixTechnik.Settings.WebService))
             {
-                fConfig c = new fConfig();
+                using fConfig c = new fConfig();
                 if (c.ShowDialog() != DialogResult.OK)
                 {
                     Process.GetCurrentProcess().Kill();
@@ -262,7 +262,7 @@ namespace PocketCalnorix
                 while (!res.ResultOK)
                 {
                     MessageBox.Show(Common.GetErrorFromServiceResult(res, "DE"));
-                    fConfig c = new fConfig();
+                    using fConfig c = new fConfig();
                     if (c.ShowDialog() != DialogResult.OK)
                     {
                         Process.GetCurrentProcess().Kill();
@@ -319,7 +319,7 @@ namespace PocketCalnorix
 
         private void btConfig_Click(object sender, EventArgs e)
         {
-            fConfig c = new fConfig();
+            using fConfig c = new fConfig();
             c.ShowDialog();
             // The menu may be shown before a user was loaded, so the name is appended only when
             // one exists.
@@ -335,37 +335,37 @@ namespace PocketCalnorix
 
         private void btUmlagerungZuSorter_Click(object sender, EventArgs e)
         {
-            fKommissionierung f = new fKommissionierung();
+            using fKommissionierung f = new fKommissionierung();
             f.ShowDialog();
         }
 
         private void btWareneingang_Click(object sender, EventArgs e)
         {
-            fWareneingang f = new fWareneingang();
+            using fWareneingang f = new fWareneingang();
             f.ShowDialog();
         }
 
         private void button1_Click(object sender, EventArgs e)
         {
-            fUmlagerungRetouren fUmlagerungRetouren = new fUmlagerungRetouren();
+            using fUmlagerungRetouren fUmlagerungRetouren = new fUmlagerungRetouren();
             fUmlagerungRetouren.ShowDialog();
         }
 
         private void btnUmlagerung_Click(object sender, EventArgs e)
         {
-            fUmlagerung fUmlagerung = new fUmlagerung();
+            using fUmlagerung fUmlagerung = new fUmlagerung();
             fUmlagerung.ShowDialog();
         }
 
         private void btnInventur_Click(object sender, EventArgs e)
         {
-            fInventur frm = new fInventur();
+            using fInventur frm = new fInventur();
             frm.ShowDialog();
         }
 
         private void btnUmchungProduktion_Click(object sender, EventArgs e)
         {
-            fUmbuchungProduktion f = new fUmbuchungProduktion();
+            using fUmbuchungProduktion f = new fUmbuchungProduktion();
             f.ShowDialog();
         }
 
@@ -375,7 +375,7 @@ namespace PocketCalnorix
 
         private void btnZusatzfunktionen_Click(object sender, EventArgs e)
         {
-            fMainWeitere frm = new fMainWeitere();
+            using fMainWeitere frm = new fMainWeitere();
             frm.ShowDialog();
         }
     }

@@ -90,13 +90,13 @@ namespace PocketCalnorix
 
         private void btStellplatzinfo_Click(object sender, EventArgs e)
         {
-            fStellplatzinfo f = new fStellplatzinfo();
+            using fStellplatzinfo f = new fStellplatzinfo();
             f.ShowDialog();
         }
 
         private void btUmlagerungLadeliste_Click(object sender, EventArgs e)
         {
-            fUmlagerungLadeliste f = new fUmlagerungLadeliste();
+            using fUmlagerungLadeliste f = new fUmlagerungLadeliste();
             f.ShowDialog();
         }
 

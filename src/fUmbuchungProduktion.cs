@@ -423,7 +423,11 @@ namespace PocketCalnorix
 				{
 					sErrorMessage = oArtikelHelper.sLastError;
 				}
-				else if ((oProduktion == null) || (oArtikelHelper.oArtikel.Artid != oProduktion.Artid))
+				else if (oProduktion == null)
+				{
+					oArtikelHelper.Clear();
+				}
+				else if (oArtikelHelper.oArtikel.Artid != oProduktion.Artid)
 				{
 					sErrorMessage = "Falscher Artikel";
 					oArtikelHelper.Clear();

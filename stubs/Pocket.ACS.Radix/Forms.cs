@@ -24,6 +24,7 @@ namespace Pocket.ACS.Radix
         /// <summary>Signs in; true when a user of the store gave the right password.</summary>
         public static bool Execute(Form inConfigForm, string inVersion, bool inFlag)
         {
+            using (inConfigForm)
             using (fACSLogin f = new fACSLogin(inConfigForm, inVersion))
             {
                 return f.ShowDialog() == DialogResult.OK;
@@ -250,6 +251,7 @@ namespace Pocket.ACS.Radix
         public fACSStellplatzinfo()
         {
             InitializeComponent();
+            ActiveControl = edStellplatz;
             laInfo.Text = "Stellplatz scannen";
         }
 
@@ -303,6 +305,8 @@ namespace Pocket.ACS.Radix
             Grid.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             Grid.Location = new Point(3, 66);
             Grid.Name = "Grid";
+            Grid.PreferredColumnWidth = 150;
+            Grid.ReadOnly = true;
             Grid.RowHeadersVisible = false;
             Grid.Size = new Size(630, 320);
             Grid.TabStop = false;
@@ -359,8 +363,12 @@ namespace Pocket.ACS.Radix
             }
             edStellplatz.Text = oStellplatz.Stplkode;
             foreach (Stellplatzsumme oSumme in liStellplatzsumme)
-                taBestand.Rows.Add(SetArtikelbeschreibung(oSumme), oSumme.Seriennummer?.Snseriennummer, oSumme.Menge.ToString("0.###"), oSumme.Eingangsdatum.ToShortDateString());
-            laInfo.Text = liStellplatzsumme.Length == 0 ? "Stellplatz ist leer" : liStellplatzsumme.Length + " Bestandszeilen";
+                taBestand.Rows.Add(SetArtikelbeschreibung(oSumme), oSumme.Seriennummer?.Snseriennummer ?? "", oSumme.Menge.ToString("0.###"), oSumme.Eingangsdatum.ToShortDateString());
+            // Binding anew makes the grid show the rows just added.
+            Grid.DataSource = null;
+            Grid.DataSource = taBestand;
+            laInfo.Text = liStellplatzsumme.Length == 0 ? "Stellplatz ist leer" : "Bestandszeilen: " + liStellplatzsumme.Length;
+            edStellplatz.Focus();
             edStellplatz.SelectAll();
         }
 
