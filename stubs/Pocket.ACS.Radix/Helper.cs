@@ -7,61 +7,78 @@ using Pocket.ACS.Radix.StammdatenNS;
 
 namespace Pocket.ACS.Radix
 {
-    public class ArtikelHelper
+    /// <summary>What the three helpers share: the edit field, the info box and the failure path.</summary>
+    public abstract class ScanHelper
+    {
+        protected readonly TextBox edFeld;
+        protected readonly TextBox laInfo;
+        protected readonly string sSprache;
+
+        public string sLastError = "";
+
+        protected ScanHelper(TextBox inFeld, TextBox inInfo, string inSprache)
+        {
+            edFeld = inFeld;
+            laInfo = inInfo;
+            sSprache = inSprache;
+        }
+
+        /// <summary>Writes the service's refusal to the info box and clears; gives false.</summary>
+        protected bool Fehler(ServiceResultBasis inResult)
+        {
+            sLastError = Common.GetErrorFromServiceResult(inResult, sSprache);
+            laInfo.Text = sLastError;
+            Clear();
+            return false;
+        }
+
+        public abstract void Clear();
+    }
+
+    public class ArtikelHelper : ScanHelper
     {
         public enum ArtikelEditTextart { Artikelnummer, EAN, Bezeichnung, Artkode_Hauptartikel }
 
         public enum Masseinheitart { Grundeinheit, EkMasseinheit, VK, Vorschlagmasseinheit }
 
-        private readonly TextBox edArtikel;
         private readonly ArtikelEditTextart eTextart;
         private readonly TextBox edBeschreibung;
         private readonly TextBox edMasseinheit;
         private readonly Masseinheitart eMasseinheitart;
-        private readonly string sSprache;
-        private readonly TextBox laInfo;
 
         public Artikel oArtikel;
-        public string sLastError = "";
 
         public ArtikelHelper(TextBox inArtikel, ArtikelEditTextart inTextart, TextBox inBeschreibung, TextBox inMasseinheit, Masseinheitart inMasseinheitart, string inSprache, TextBox inInfo)
+            : base(inArtikel, inInfo, inSprache)
         {
-            edArtikel = inArtikel;
             eTextart = inTextart;
             edBeschreibung = inBeschreibung;
             edMasseinheit = inMasseinheit;
             eMasseinheitart = inMasseinheitart;
-            sSprache = inSprache;
-            laInfo = inInfo;
         }
 
         public bool Execute()
         {
             Artikel oGefunden = null;
-            StammdatenNS.ServiceResult oResult = StammdatenProxy.Try(q => q.GetArtikelFromScan(edArtikel.Text, ref oGefunden));
+            StammdatenNS.ServiceResult oResult = StammdatenProxy.Try(q => q.GetArtikelFromScan(edFeld.Text, ref oGefunden));
             if (!oResult.ResultOK)
-            {
-                sLastError = Common.GetErrorFromServiceResult(oResult, sSprache);
-                laInfo.Text = sLastError;
-                Clear();
-                return false;
-            }
+                return Fehler(oResult);
             oArtikel = oGefunden;
             sLastError = "";
             string sBezeichnung = oArtikel.Artikeltexte?.FirstOrDefault(q => q.Sprid.Trim() == sSprache.Trim())?.Artbezeichnungnohtml ?? oArtikel.Artbezeichnung;
             switch (eTextart)
             {
                 case ArtikelEditTextart.EAN:
-                    edArtikel.Text = string.IsNullOrEmpty(oArtikel.Ean) ? oArtikel.Artkode : oArtikel.Ean;
+                    edFeld.Text = string.IsNullOrEmpty(oArtikel.Ean) ? oArtikel.Artkode : oArtikel.Ean;
                     break;
                 case ArtikelEditTextart.Bezeichnung:
-                    edArtikel.Text = oArtikel.Artkode + " - " + sBezeichnung;
+                    edFeld.Text = oArtikel.Artkode + " - " + sBezeichnung;
                     break;
                 case ArtikelEditTextart.Artkode_Hauptartikel:
-                    edArtikel.Text = string.IsNullOrEmpty(oArtikel.Artkode_Hauptartikel) ? oArtikel.Artkode : oArtikel.Artkode_Hauptartikel;
+                    edFeld.Text = string.IsNullOrEmpty(oArtikel.Artkode_Hauptartikel) ? oArtikel.Artkode : oArtikel.Artkode_Hauptartikel;
                     break;
                 default:
-                    edArtikel.Text = oArtikel.Artkode;
+                    edFeld.Text = oArtikel.Artkode;
                     break;
             }
             if (edBeschreibung != null)
@@ -78,10 +95,10 @@ namespace Pocket.ACS.Radix
             return true;
         }
 
-        public void Clear()
+        public override void Clear()
         {
             oArtikel = null;
-            edArtikel.Text = "";
+            edFeld.Text = "";
             if (edBeschreibung != null)
                 edBeschreibung.Text = "";
             if (edMasseinheit != null)
@@ -89,85 +106,61 @@ namespace Pocket.ACS.Radix
         }
     }
 
-    public class SeriennummerHelper
+    public class SeriennummerHelper : ScanHelper
     {
-        private readonly TextBox edSeriennummer;
-        private readonly TextBox laInfo;
-        private readonly string sSprache;
-
         public Seriennummer oSeriennummer;
-        public string sLastError = "";
 
         public SeriennummerHelper(TextBox inSeriennummer, TextBox inInfo, string inSprache)
+            : base(inSeriennummer, inInfo, inSprache)
         {
-            edSeriennummer = inSeriennummer;
-            laInfo = inInfo;
-            sSprache = inSprache;
         }
 
         /// <summary>Looks the serial up, of the article inArtid when that is not empty.</summary>
         public bool Execute(string inArtid)
         {
             Seriennummer oGefunden = null;
-            StammdatenNS.ServiceResult oResult = StammdatenProxy.Try(q => q.GetSeriennummer(edSeriennummer.Text, inArtid, ref oGefunden));
+            StammdatenNS.ServiceResult oResult = StammdatenProxy.Try(q => q.GetSeriennummer(edFeld.Text, inArtid, ref oGefunden));
             if (!oResult.ResultOK)
-            {
-                sLastError = Common.GetErrorFromServiceResult(oResult, sSprache);
-                laInfo.Text = sLastError;
-                Clear();
-                return false;
-            }
+                return Fehler(oResult);
             oSeriennummer = oGefunden;
             sLastError = "";
-            edSeriennummer.Text = oSeriennummer.Snseriennummer;
+            edFeld.Text = oSeriennummer.Snseriennummer;
             return true;
         }
 
-        public void Clear()
+        public override void Clear()
         {
             oSeriennummer = null;
-            edSeriennummer.Text = "";
+            edFeld.Text = "";
         }
     }
 
-    public class StellplatzHelper
+    public class StellplatzHelper : ScanHelper
     {
-        private readonly TextBox edStellplatz;
-        private readonly TextBox laInfo;
-        private readonly string sSprache;
-
         public Stellplatz oStellplatz;
-        public string sLastError = "";
 
         public StellplatzHelper(TextBox inStellplatz, TextBox inInfo, string inSprache)
+            : base(inStellplatz, inInfo, inSprache)
         {
-            edStellplatz = inStellplatz;
-            laInfo = inInfo;
-            sSprache = inSprache;
         }
 
         /// <summary>Looks the bin up in the depot inDepotid.</summary>
         public bool Execute(string inDepotid)
         {
             Stellplatz oGefunden = null;
-            LagerNS.ServiceResult oResult = LagerProxy.Try(q => q.GetStellplatz(edStellplatz.Text, inDepotid, ref oGefunden));
+            LagerNS.ServiceResult oResult = LagerProxy.Try(q => q.GetStellplatz(edFeld.Text, inDepotid, ref oGefunden));
             if (!oResult.ResultOK)
-            {
-                sLastError = Common.GetErrorFromServiceResult(oResult, sSprache);
-                laInfo.Text = sLastError;
-                Clear();
-                return false;
-            }
+                return Fehler(oResult);
             oStellplatz = oGefunden;
             sLastError = "";
-            edStellplatz.Text = oStellplatz.Stplkode;
+            edFeld.Text = oStellplatz.Stplkode;
             return true;
         }
 
-        public void Clear()
+        public override void Clear()
         {
             oStellplatz = null;
-            edStellplatz.Text = "";
+            edFeld.Text = "";
         }
     }
 }
