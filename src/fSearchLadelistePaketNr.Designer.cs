@@ -75,7 +75,7 @@ namespace PocketCalnorix
             // 
             // btClose
             // 
-            this.btClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btClose.Location = new System.Drawing.Point(524, 7);
             this.btClose.Name = "btClose";
             this.btClose.Size = new System.Drawing.Size(111, 25);
@@ -85,7 +85,7 @@ namespace PocketCalnorix
             // 
             // btWeiter
             // 
-            this.btWeiter.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left)));
+            this.btWeiter.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.btWeiter.Location = new System.Drawing.Point(3, 7);
             this.btWeiter.Name = "btWeiter";
             this.btWeiter.Size = new System.Drawing.Size(515, 25);
