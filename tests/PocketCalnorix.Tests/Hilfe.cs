@@ -16,15 +16,18 @@ namespace PocketCalnorix.Tests
         protected static readonly string Programmordner = AppDomain.CurrentDomain.BaseDirectory;
 
         /// <summary>Starts the menu as the program does: ini file, a fresh copy of the seed data, the login answered.</summary>
-        protected static fMain Start(string benutzer = "LAGER1", string passwort = "1234", string zusatz = "")
+        private static string daten;
+        private static readonly System.Collections.Generic.List<Timer> timers = new System.Collections.Generic.List<Timer>();
+
+        protected static fMain Start()
         {
-            string daten = Path.Combine(Path.GetTempPath(), "Daten-" + Guid.NewGuid().ToString("N") + ".xml");
+            daten = Path.Combine(Path.GetTempPath(), "Daten-" + Guid.NewGuid().ToString("N") + ".xml");
             File.Copy(Path.Combine(Programmordner, "Daten.xml"), daten);
-            File.WriteAllText(Path.Combine(Programmordner, "PocketCalnorixTechnik.ini"), "[Server]\nWebService=" + daten + "\n" + zusatz);
+            File.WriteAllText(Path.Combine(Programmordner, "PocketCalnorixTechnik.ini"), "[Server]\nWebService=" + daten + "\n");
             Antworte("fACSLogin", f =>
             {
-                Feld<TextBox>(f, "edBenutzer").Text = benutzer;
-                Feld<TextBox>(f, "edPasswort").Text = passwort;
+                Feld<TextBox>(f, "edBenutzer").Text = "LAGER1";
+                Feld<TextBox>(f, "edPasswort").Text = "1234";
                 Klick(f, "btAnmelden");
             });
             fMain m = new fMain();
@@ -72,6 +75,7 @@ namespace PocketCalnorix.Tests
         protected static void Antworte(string name, Action<Form> antwort)
         {
             Timer timer = new Timer { Interval = 50 };
+            timers.Add(timer);
             timer.Tick += (s, e) =>
             {
                 Form f = Application.OpenForms.Cast<Form>().LastOrDefault(q => q.Visible && (q.GetType().Name == name || (q.GetType().Name == "MessageBoxForm" && Meldung(q).StartsWith(name))));
@@ -87,6 +91,9 @@ namespace PocketCalnorix.Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 f.Close();
+            File.Delete(daten);
+            timers.ForEach(t => t.Dispose());
+            timers.Clear();
         }
     }
 }
