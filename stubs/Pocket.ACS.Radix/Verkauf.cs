@@ -13,9 +13,9 @@ namespace Pocket.ACS.Radix.VerkaufNS
         public string UserCode { get; set; }
     }
 
-    public enum Kommissionierzustand { KomZustand0, KomZustand1 }
+    public enum Kommissionierzustand { KomZustand1 }
 
-    public enum YesNo { No, Yes }
+    public enum YesNo { Yes }
 
     public class VkLadelistepaketnr
     {
