@@ -487,7 +487,7 @@ namespace PocketCalnorix
                         // Positions are grouped by Klaid so each group appears once; the first
                         // position's Klakode is used as the text.
                         this.liArtikelklassifizierungen = this.liArtikelklassifizierungen.Concat(List.Select(q => new Artikelklassifizierungen() { Klaid = q.Artikelklassifizierung.Klaid, Klakode = q.Artikelklassifizierung.Klakode }).GroupBy(g => g.Klaid).Select(s => s.First()).ToList()).ToList();
-                        this.liArtikelklassifizierungen = this.liArtikelklassifizierungen.OrderBy(q => q.Klakode).ToList();
+                        this.liArtikelklassifizierungen = this.liArtikelklassifizierungen.OrderBy(q => q.Klaid != "").ThenBy(q => q.Klakode).ToList();
                         
                         this.cbKlassifizierung.Items.Clear();
                         if (this.liArtikelklassifizierungen != null)
@@ -737,10 +737,10 @@ namespace PocketCalnorix
                 {
                     this.sErrorMessage = oArtikelHelper.sLastError;
                 }
-                else if (this.oArtikelHelper.oArtikel.Artid != this.oLadelistePosition.ArtID)
+                else if (this.oLadelistePosition == null || this.oArtikelHelper.oArtikel.Artid != this.oLadelistePosition.ArtID)
                 {
                     this.sErrorMessage = "Falscher Artikel";
-                    BenutzerProxy.Try(q => q.CreateProtokollEintrag(oUserContextBenutzer, "PDAKommissionierung", "edArtikel_KeyPress", uCalnorix.GetProtokollZusatztext($"Falsche Artikel - gesucht:{this.oLadelistePosition.ArtID} gescannt:{this.oArtikelHelper.oArtikel.Artid}")));                    
+                    BenutzerProxy.Try(q => q.CreateProtokollEintrag(oUserContextBenutzer, "PDAKommissionierung", "edArtikel_KeyPress", uCalnorix.GetProtokollZusatztext($"Falsche Artikel - gesucht:{this.oLadelistePosition?.ArtID} gescannt:{this.oArtikelHelper.oArtikel.Artid}")));                    
                     this.oArtikelHelper.Clear();
                 }
                 else if ((this.oArtikelHelper.oArtikel.Artseriennummer == 1) && (oBarcode != null) && !string.IsNullOrEmpty(oBarcode.Snnummer))
@@ -789,6 +789,11 @@ namespace PocketCalnorix
                 {
                     this.edArtikel.Text = this.oSeriennummerHelper.oSeriennummer.Artikel.Artkode.Trim();
                     this.oArtikelHelper.Execute();
+                    if ((this.oArtikelHelper.oArtikel != null) && (this.oLadelistePosition == null || this.oArtikelHelper.oArtikel.Artid != this.oLadelistePosition.ArtID))
+                    {
+                        this.sErrorMessage = "Falscher Artikel";
+                        this.oArtikelHelper.Clear();
+                    }
                 }
                 BenutzerProxy.Try(q => q.CreateProtokollEintrag(oUserContextBenutzer, "PDAKommissionierung", "edSeriennummer_KeyPress", uCalnorix.GetProtokollZusatztext($"Ende")));                            
 
@@ -809,7 +814,7 @@ namespace PocketCalnorix
                 BenutzerProxy.Try(q => q.CreateProtokollEintrag(oUserContextBenutzer, "PDAKommissionierung", "edStellplatz_KeyPress", uCalnorix.GetProtokollZusatztext($"Lesen")));                            
                 // The position's depot is used to resolve the storage place, or the configured
                 // standard depot when the position has none.
-                var sDepotStellplatz = this.oLadelistePosition.Depotid;
+                var sDepotStellplatz = (this.oLadelistePosition != null ? this.oLadelistePosition.Depotid : "");
                 if (string.IsNullOrEmpty(sDepotStellplatz))
                 {
                     sDepotStellplatz = PocketCalnorixTechnik.Settings.DepotIDStandard;
@@ -1116,7 +1121,7 @@ namespace PocketCalnorix
             {
                 // The selected combo index is used as an index into liArtikelklassifizierungen, so
                 // the combo items and that list have to stay in the same order.
-                this.liLadelistePositionen = this.liLadelistePositionen.Where(q => q.Artikelklassifizierung.Klaid == this.liArtikelklassifizierungen.ElementAt(this.cbKlassifizierung.SelectedIndex).Klaid).ToArray();                
+                this.liLadelistePositionen = this.liLadelistePositionen.Where(q => q.Artikelklassifizierung?.Klaid == this.liArtikelklassifizierungen.ElementAt(this.cbKlassifizierung.SelectedIndex).Klaid).ToArray();                
             }
             this.InitBewegung();
             this.SetButtonState();

@@ -218,7 +218,7 @@ namespace PocketCalnorix
 			Cursor.Current = Cursors.WaitCursor;
 			// The list of open orders is loaded synchronously in the constructor, so creating the
 			// form blocks until the service call returns. The wait cursor is reset afterwards.
-			ProduktionProxy.Try(q => q.GetProduktionenList(new ProduktionFilter()
+			Pocket.ACS.Radix.ProduktionNS.ServiceResult res = ProduktionProxy.Try(q => q.GetProduktionenList(new ProduktionFilter()
 			{
 				inNurOffene = true,
 				inNurOffeneSpecified = true,
@@ -227,6 +227,8 @@ namespace PocketCalnorix
 
 			}, Common.ConvertUserContext<Pocket.ACS.Radix.ProduktionNS.UserContext>(Settings.oUserContext), ref this.liProduktionsauftrag));
 			Cursor.Current = Cursors.Default;
+			if (!res.ResultOK)
+				MessageBox.Show(Common.GetErrorFromServiceResult(res, "DE"));
 
 			this.Grid.DataSource = null;
 			if (liProduktionsauftrag != null)

@@ -323,8 +323,8 @@ namespace PocketCalnorix
             // The configured "STANDARD" depot replaces the first-entry default for both sides.
             // IndexOf gives -1 when its code is not in the list, and that clears the selection.
             Depot oDepotStandard = LagerProxy.TryGeneric<Depot>(q => q.GetDepotAusKonfig("STANDARD"));
-            // The depot fields are reset here. Only setDepotFields sets them again below, and only
-            // when a standard depot exists.
+            // The depot fields are reset here. setDepotFields sets them again below from the
+            // standard depot, or SetDepot from the first-entry default when there is none.
             oDepotQuell = null;
             oDepotZiel = null;
             if (oDepotStandard != null)
@@ -336,6 +336,8 @@ namespace PocketCalnorix
                 edDepotZiel.SelectedIndex = edDepotZiel.Items.IndexOf(oDepotStandard.Depotkode.Trim());
                 setDepotFields(oDepotStandard, edDepotZiel, edStellplatzZiel, null);
             }
+            else
+                SetDepot(edDepotQuell);
             InitForm();
         }
 
@@ -512,7 +514,7 @@ namespace PocketCalnorix
             }
             decimal decMenge;
             if (!string.IsNullOrEmpty(edMenge.Text.Trim()))
-                decMenge = Math.Round(Convert.ToDecimal(edMenge.Text), 2);
+                decMenge = Convert.ToDecimal(Pocket.ACS.Radix.Common.ConvertTo(edMenge.Text, 2));
             else
                 decMenge = 0;
             if (decMenge == 0)
@@ -713,6 +715,18 @@ namespace PocketCalnorix
         private void btBuchen_Click(object sender, EventArgs e)
         {
             sErrorMessage = "";
+            if (oDepotQuell == null)
+            {
+                sErrorMessage = "Quelldepot eingeben";
+                CheckDataSetFocus();
+                return;
+            }
+            if ((oStellplatzQuell == null) && (oDepotQuell.Depotsummejestellplatz == 1))
+            {
+                sErrorMessage = "Quellstellplatz eingeben";
+                CheckDataSetFocus();
+                return;
+            }
             if (oDepotZiel == null)
             {
                 sErrorMessage = "Zieldepot eingeben";
@@ -739,7 +753,7 @@ namespace PocketCalnorix
             }
             double eMenge = 0;
             if (!string.IsNullOrEmpty(edMenge.Text.Trim()))
-                eMenge = Math.Round(Convert.ToDouble(edMenge.Text), 2);
+                eMenge = Pocket.ACS.Radix.Common.ConvertTo(edMenge.Text, 2);
             if (eMenge == 0)
             {
                 sErrorMessage = ("Menge 0 ist nicht gültig");

@@ -496,6 +496,11 @@ namespace PocketCalnorix
                 {
                     edArtikel.Text = oSeriennummerHelper.oSeriennummer.Artikel.Artkode.Trim();
                     oArtikelHelper.Execute();
+                    if (oArtikelHelper.oArtikel != null && (oLadelistePosition == null || oArtikelHelper.oArtikel.Artid != oLadelistePosition.ArtID))
+                    {
+                        sErrorMessage = "Falscher Artikel";
+                        oArtikelHelper.Clear();
+                    }
                 }
 
                 this.CheckDataSetFocus();

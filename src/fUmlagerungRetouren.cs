@@ -67,8 +67,8 @@ namespace PocketCalnorix
             oDepotQuelle = null;
             oDepotZiel = null;
             // The source and counter depot come from the storage template configured under this
-            // key. Any failed check below returns before SetButtonState, leaving the booking
-            // button disabled.
+            // key. A failed check below leaves the rejected depot unset, so SetButtonState keeps
+            // the booking button disabled.
             ServiceResult sr = LagerProxy.Try(es => es.GetLagerschabloneAusKonfig("UMBUCHUNGRETOUREN", ref oLagerschablone));
             if (!sr.ResultOK)
             {
@@ -90,6 +90,7 @@ namespace PocketCalnorix
             if (oDepotQuelle.Depotsummejestellplatz != 0)
             {
                 laInfo.Text = "Depot darf nicht Stellplatz geführt sein!";
+                oDepotQuelle = null;
                 return;
             }
             if (oDepotZiel == null)
@@ -100,6 +101,7 @@ namespace PocketCalnorix
             if (oDepotZiel.Depotsummejestellplatz != 1)
             {
                 laInfo.Text = "Gegendepot muss Stellplatz geführt sein!";
+                oDepotZiel = null;
                 return;
             }
             SetButtonState();
@@ -329,7 +331,7 @@ namespace PocketCalnorix
                         Snid = sSnid,
                         Snseriennummer = sSnnummer,
                         Menge = dMenge,
-                        Eingangsdatum = this.oEtikette.Packdatum
+                        Eingangsdatum = (this.oEtikette != null ? this.oEtikette.Packdatum : DateTime.MinValue)
                     });
                 }
                 // Resetting DataSource to null first forces the grid to rebind; rebinding the same

@@ -412,6 +412,8 @@ namespace PocketCalnorix
 				}
 				else
 				{
+					// A serial number of an earlier scan does not carry over to this article.
+					oSeriennummerHelper.Clear();
 					// The serial number from the barcode is used only if the article requires one.
 					// Its lookup failure sets the error but does not block the location and
 					// quantity steps below.

@@ -202,7 +202,7 @@ namespace Pocket.ACS.Radix
                     ArtKode = oArtikel.Artkode,
                     ArtKode_Hauptartikel = oArtikel.Artkode_Hauptartikel,
                     ArtBez = oArtikel.Artbezeichnung,
-                    Artikelklassifizierung = new Artikelklassifizierungen { Klaid = oArtikel.Klaid, Klakode = oArtikel.Klakode },
+                    Artikelklassifizierung = oArtikel.Klaid != null ? new Artikelklassifizierungen { Klaid = oArtikel.Klaid, Klakode = oArtikel.Klakode } : null,
                     Depotid = oErste.Depotid,
                     Stplid = g.Key.Stplid,
                     Stplkode = Stellplatz(g.Key.Stplid)?.Stplkode,

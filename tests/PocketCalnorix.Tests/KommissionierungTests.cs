@@ -89,6 +89,27 @@ namespace PocketCalnorix.Tests
 
             Assert.Equal("Falscher Artikel", Info(f));
             Assert.Null(Feld<ArtikelHelper>(f, "oArtikelHelper").oArtikel);
+
+            // The article of a serial number scanned first must be the position's too.
+            Scan(f, "edSeriennummer", "SN1001");
+            Assert.Equal("Falscher Artikel", Info(f));
+            Assert.Null(Feld<ArtikelHelper>(f, "oArtikelHelper").oArtikel);
+        }
+
+        [Fact]
+        public void ScansOhnePaketWerdenAbgewiesen()
+        {
+            Start();
+            fKommissionierung f = new fKommissionierung();
+            f.Show();
+
+            Scan(f, "edArtikel", "4711");
+            Assert.Equal("Falscher Artikel", Info(f));
+
+            Antworte("Stellplatz stimmt nicht überein. Weiter?", m => m.DialogResult = DialogResult.Yes);
+            Scan(f, "edStellplatz", "A01-01-1");
+            Assert.Equal("Artikel scannen", Info(f));
+            Assert.False(Feld<Button>(f, "btBuchen").Enabled);
         }
 
         [Fact]
@@ -122,6 +143,23 @@ namespace PocketCalnorix.Tests
             gruppe.SelectedIndex = 2;
 
             Assert.Equal("5001 - Bohrmaschine", Feld<TextBox>(f, "edArtikelToScan").Text);
+            Klick(f, "btNext");
+            Assert.Equal("Keine offene Bewegungen!", Info(f));
+        }
+
+        [Fact]
+        public void AlleBleibtVorneUndPositionenOhneGruppeStoerenDenFilterNicht()
+        {
+            Start();
+            Store.Aktuell.liArtikel.Single(q => q.Artid == "A1").Klakode = "Ablage";
+            Store.Aktuell.liArtikel.Single(q => q.Artid == "A3").Klaid = null;
+            fKommissionierung f = Kommissionierung(1001);
+            ComboBox gruppe = Feld<ComboBox>(f, "cbKlassifizierung");
+            Assert.Equal(new[] { "alle", "Ablage" }, gruppe.Items.Cast<string>());
+
+            gruppe.SelectedIndex = 1;
+
+            Assert.Equal("4711 - Schraube M6", Feld<TextBox>(f, "edArtikelToScan").Text);
             Klick(f, "btNext");
             Assert.Equal("Keine offene Bewegungen!", Info(f));
         }

@@ -53,6 +53,42 @@ namespace PocketCalnorix.Tests
         }
 
         [Fact]
+        public void UmlagerungVerlangtQuellstellplatzUndEineZahlAlsMenge()
+        {
+            Start();
+            fUmlagerung f = new fUmlagerung();
+            f.Show();
+            Scan(f, "edArtikel", "4711");
+            Scan(f, "edStellplatzZiel", "A02-02-1");
+            Feld<TextBox>(f, "edMenge").Text = "5";
+
+            Klick(f, "btBuchen");
+            Assert.Equal("Quellstellplatz eingeben", Info(f));
+
+            Scan(f, "edStellplatzQuell", "A01-01-1");
+            Scan(f, "edMenge", "abc");
+            Assert.Equal("Menge eingeben", Info(f));
+            Klick(f, "btBuchen");
+            Assert.Equal("Menge 0 ist nicht gültig", Info(f));
+            Assert.Equal(20, Bestand("S2", "A1"));
+        }
+
+        [Fact]
+        public void UmlagerungOhneStandarddepotNimmtDasErsteDepot()
+        {
+            Start();
+            Store.Aktuell.liKonfig.RemoveAll(q => q.Schluessel == "STANDARD");
+            fUmlagerung f = Umlagerung("A01-01-1", "4711");
+            Assert.Equal("STK (20)", Feld<TextBox>(f, "edVKMasseinheitVerfuegbarkeit").Text);
+            Scan(f, "edStellplatzZiel", "A02-02-1");
+            Feld<TextBox>(f, "edMenge").Text = "5";
+
+            Klick(f, "btBuchen");
+
+            Assert.Equal(5, Bestand("S5", "A1"));
+        }
+
+        [Fact]
         public void SeriennummernartikelVerlangtSeineSeriennummer()
         {
             Start();
@@ -77,6 +113,9 @@ namespace PocketCalnorix.Tests
             Start();
             fWareneingang f = new fWareneingang();
             f.Show();
+            Scan(f, "edArtikel", "(01)04012345000030(21)SN1003");
+            Scan(f, "edArtikel", "5001");
+            Assert.Equal("Seriennummer scannen", Info(f));
             Scan(f, "edArtikel", "4711");
             Assert.Equal("A01-01-1", Feld<TextBox>(f, "edStellplatzToScan").Text);
             Assert.Equal("100", Feld<TextBox>(f, "edMengeWE").Text);
@@ -162,6 +201,22 @@ namespace PocketCalnorix.Tests
             Assert.Single(zeilen);
             Assert.Equal(8, Bestand("", "A2", "D2"));
             Assert.Equal(9, Bestand("", "A1", "D2"));
+        }
+
+        [Fact]
+        public void RetourenBuchenNichtMitAbgelehntemDepotDerSchablone()
+        {
+            Start();
+            Store.Aktuell.liSchablonen.Single(q => q.Schluessel == "UMBUCHUNGRETOUREN").Depot = Store.Aktuell.Depot("D3");
+            fUmlagerungRetouren f = new fUmlagerungRetouren();
+            f.Show();
+            Assert.Equal("Depot darf nicht Stellplatz geführt sein!", Info(f));
+            Scan(f, "edEtikette", "4711");
+            Scan(f, "edMenge", "1");
+            Klick(f, "btnWeiter");
+            Scan(f, "edStellplatzZiel", "A01-01-1");
+
+            Assert.False(Feld<Button>(f, "btBuchen").Enabled);
         }
 
         [Fact]

@@ -55,6 +55,8 @@ namespace PocketCalnorix.Tests
             Assert.Equal("A01-02-1", Feld<TextBox>(f, "edStellplatzZiel").Text);
             // The planned bin holds the oldest stock, the receiving bin is marked not to be proposed.
             Assert.Equal("A02-02-1", Feld<TextBox>(f, "edStellplatzToScan").Text);
+            Scan(f, "edSeriennummer", "SN1001");
+            Assert.Equal("Falscher Artikel", Info(f));
 
             Scan(f, "edArtikel", "4712");
             Scan(f, "edStellplatzQuell", "A02-02-1");
