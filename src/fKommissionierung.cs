@@ -333,7 +333,7 @@ namespace PocketCalnorix
             this.Name = "fKommissionierung";
             this.Text = "Kommissionierung Ladeliste";
             this.WindowState = FormWindowState.Maximized;
-            this.Load += this.fUmlagerungZuSorter_Load;
+            this.Load += this.fKommissionierung_Load;
             this.ResumeLayout(false);
         }
             
@@ -361,10 +361,10 @@ namespace PocketCalnorix
 
         #region Methods
 
-        /// <summary>The f umlagerung zu sorter_ load.</summary>
+        /// <summary>The f kommissionierung_ load.</summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The e.</param>
-        private void fUmlagerungZuSorter_Load(object sender, EventArgs e)
+        private void fKommissionierung_Load(object sender, EventArgs e)
         {
             uCalnorix.scaleControls(this, Controls);
 

@@ -19,12 +19,12 @@ namespace PocketCalnorix
         private IContainer components = null!;
         private TextBox laInfo;
         public static Benutzer? oBenutzer;
-        private Button btUmlagerungZuSorter;
+        private Button btKommissionierung;
         private Button btnUmlagerungRetouren;
         private Button btnUmlagerung;
         private Button btnInventur;
         private Button btWareneingang;
-        private Button btnUmchungProduktion;
+        private Button btnUmbuchungProduktion;
         private Button btnZusatzfunktionen;
 
         public class TrustAllCertificatePolicy : ICertificatePolicy
@@ -56,12 +56,12 @@ namespace PocketCalnorix
             this.btConfig = new System.Windows.Forms.Button();
             this.btClose = new System.Windows.Forms.Button();
             this.laInfo = new System.Windows.Forms.TextBox();
-            this.btUmlagerungZuSorter = new System.Windows.Forms.Button();
+            this.btKommissionierung = new System.Windows.Forms.Button();
             this.btWareneingang = new System.Windows.Forms.Button();
             this.btnUmlagerungRetouren = new System.Windows.Forms.Button();
             this.btnUmlagerung = new System.Windows.Forms.Button();
             this.btnInventur = new System.Windows.Forms.Button();
-            this.btnUmchungProduktion = new System.Windows.Forms.Button();
+            this.btnUmbuchungProduktion = new System.Windows.Forms.Button();
             this.btnZusatzfunktionen = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -99,16 +99,16 @@ namespace PocketCalnorix
             this.laInfo.TabIndex = 74;
             this.laInfo.TabStop = false;
             // 
-            // btUmlagerungZuSorter
+            // btKommissionierung
             // 
-            this.btUmlagerungZuSorter.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.btKommissionierung.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.btUmlagerungZuSorter.Location = new System.Drawing.Point(3, 60);
-            this.btUmlagerungZuSorter.Name = "btUmlagerungZuSorter";
-            this.btUmlagerungZuSorter.Size = new System.Drawing.Size(628, 30);
-            this.btUmlagerungZuSorter.TabIndex = 77;
-            this.btUmlagerungZuSorter.Text = "Kommissionierung Ladeliste";
-            this.btUmlagerungZuSorter.Click += new System.EventHandler(this.btUmlagerungZuSorter_Click);
+            this.btKommissionierung.Location = new System.Drawing.Point(3, 60);
+            this.btKommissionierung.Name = "btKommissionierung";
+            this.btKommissionierung.Size = new System.Drawing.Size(628, 30);
+            this.btKommissionierung.TabIndex = 77;
+            this.btKommissionierung.Text = "Kommissionierung Ladeliste";
+            this.btKommissionierung.Click += new System.EventHandler(this.btKommissionierung_Click);
             // 
             // btWareneingang
             // 
@@ -130,7 +130,7 @@ namespace PocketCalnorix
             this.btnUmlagerungRetouren.Size = new System.Drawing.Size(628, 30);
             this.btnUmlagerungRetouren.TabIndex = 79;
             this.btnUmlagerungRetouren.Text = "Umlagerung Retouren";
-            this.btnUmlagerungRetouren.Click += new System.EventHandler(this.button1_Click);
+            this.btnUmlagerungRetouren.Click += new System.EventHandler(this.btnUmlagerungRetouren_Click);
             // 
             // btnUmlagerung
             // 
@@ -152,16 +152,16 @@ namespace PocketCalnorix
             this.btnInventur.Text = "Inventur";
             this.btnInventur.Click += new System.EventHandler(this.btnInventur_Click);
             // 
-            // btnUmchungProduktion
+            // btnUmbuchungProduktion
             // 
-            this.btnUmchungProduktion.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.btnUmbuchungProduktion.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnUmchungProduktion.Location = new System.Drawing.Point(3, 93);
-            this.btnUmchungProduktion.Name = "btnUmchungProduktion";
-            this.btnUmchungProduktion.Size = new System.Drawing.Size(628, 30);
-            this.btnUmchungProduktion.TabIndex = 82;
-            this.btnUmchungProduktion.Text = "Umbuchung Produktion";
-            this.btnUmchungProduktion.Click += new System.EventHandler(this.btnUmchungProduktion_Click);
+            this.btnUmbuchungProduktion.Location = new System.Drawing.Point(3, 93);
+            this.btnUmbuchungProduktion.Name = "btnUmbuchungProduktion";
+            this.btnUmbuchungProduktion.Size = new System.Drawing.Size(628, 30);
+            this.btnUmbuchungProduktion.TabIndex = 82;
+            this.btnUmbuchungProduktion.Text = "Umbuchung Produktion";
+            this.btnUmbuchungProduktion.Click += new System.EventHandler(this.btnUmbuchungProduktion_Click);
             // 
             // btnZusatzfunktionen
             // 
@@ -182,12 +182,12 @@ namespace PocketCalnorix
             this.ClientSize = new System.Drawing.Size(638, 455);
             this.ControlBox = false;
             this.Controls.Add(this.btnZusatzfunktionen);
-            this.Controls.Add(this.btnUmchungProduktion);
+            this.Controls.Add(this.btnUmbuchungProduktion);
             this.Controls.Add(this.btnInventur);
             this.Controls.Add(this.btnUmlagerung);
             this.Controls.Add(this.btnUmlagerungRetouren);
             this.Controls.Add(this.btWareneingang);
-            this.Controls.Add(this.btUmlagerungZuSorter);
+            this.Controls.Add(this.btKommissionierung);
             this.Controls.Add(this.btConfig);
             this.Controls.Add(this.btClose);
             this.Controls.Add(this.laInfo);
@@ -333,7 +333,7 @@ namespace PocketCalnorix
             }
         }
 
-        private void btUmlagerungZuSorter_Click(object sender, EventArgs e)
+        private void btKommissionierung_Click(object sender, EventArgs e)
         {
             using fKommissionierung f = new fKommissionierung();
             f.ShowDialog();
@@ -345,7 +345,7 @@ namespace PocketCalnorix
             f.ShowDialog();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnUmlagerungRetouren_Click(object sender, EventArgs e)
         {
             using fUmlagerungRetouren fUmlagerungRetouren = new fUmlagerungRetouren();
             fUmlagerungRetouren.ShowDialog();
@@ -363,7 +363,7 @@ namespace PocketCalnorix
             frm.ShowDialog();
         }
 
-        private void btnUmchungProduktion_Click(object sender, EventArgs e)
+        private void btnUmbuchungProduktion_Click(object sender, EventArgs e)
         {
             using fUmbuchungProduktion f = new fUmbuchungProduktion();
             f.ShowDialog();

@@ -37,7 +37,7 @@ namespace PocketCalnorix
         List<ArtikelSNMenge> liArtikelSNMenge;
         string sErrorMessage;
 
-        private void fConfig_Load(object sender, EventArgs e)
+        private void fUmlagerungRetouren_Load(object sender, EventArgs e)
         {
             uCalnorix.scaleControls(this, this.Controls);
             oStellplatzHelperZiel = new StellplatzHelper(edStellplatzZiel, laInfo, "DE");
@@ -795,7 +795,7 @@ namespace PocketCalnorix
             this.Name = "fUmlagerungRetouren";
             this.Text = "Umlagerung Retouren";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.fConfig_Load);
+            this.Load += new System.EventHandler(this.fUmlagerungRetouren_Load);
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.ResumeLayout(false);
