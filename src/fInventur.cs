@@ -73,7 +73,7 @@ namespace PocketCalnorix
             this.edTotale = new TextBox();
             this.edMasseinheit = new TextBox();
             this.btnStellplatzleeren = new Button();
-            base.SuspendLayout();
+            this.SuspendLayout();
             this.label6.Location = new Point(3, 160);
             this.label6.Name = "label6";
             this.label6.Size = new Size(120, 18);
@@ -163,7 +163,7 @@ namespace PocketCalnorix
             this.btBeenden.Size = new Size(123, 25);
             this.btBeenden.TabIndex = 25;
             this.btBeenden.Text = "Ende";
-            this.btBeenden.Click += new EventHandler(this.btBeenden_Click_1);
+            this.btBeenden.Click += new EventHandler(this.btBeenden_Click);
             this.label7.Location = new Point(3, 109);
             this.label7.Name = "label7";
             this.label7.Size = new Size(76, 18);
@@ -193,57 +193,57 @@ namespace PocketCalnorix
             this.edMasseinheit.Name = "edMasseinheit";
             this.edMasseinheit.ReadOnly = true;
             this.edMasseinheit.Size = new Size(31, 23);
-            this.edMasseinheit.TabIndex = 0x57;
+            this.edMasseinheit.TabIndex = 87;
             this.edMasseinheit.TabStop = false;
             this.btnStellplatzleeren.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.btnStellplatzleeren.Location = new Point(604, 52);
             this.btnStellplatzleeren.Name = "btnStellplatzleeren";
-            this.btnStellplatzleeren.Size = new Size(0x1f, 0x19);
-            this.btnStellplatzleeren.TabIndex = 0x60;
+            this.btnStellplatzleeren.Size = new Size(31, 25);
+            this.btnStellplatzleeren.TabIndex = 96;
             this.btnStellplatzleeren.Text = "X";
             this.btnStellplatzleeren.Click += new EventHandler(this.btnStellplatzleeren_Click);
-            base.AutoScaleDimensions = new SizeF(96f, 96f);
-            base.AutoScaleMode = AutoScaleMode.Dpi;
-            base.AutoScroll = true;
-            base.ClientSize = new Size(0x27e, 0x1c7);
-            base.ControlBox = false;
-            base.Controls.Add(this.btnStellplatzleeren);
-            base.Controls.Add(this.edMasseinheit);
-            base.Controls.Add(this.edTotale);
-            base.Controls.Add(this.label8);
-            base.Controls.Add(this.edSeriennummer);
-            base.Controls.Add(this.label7);
-            base.Controls.Add(this.label6);
-            base.Controls.Add(this.edMengeRest);
-            base.Controls.Add(this.edDatum);
-            base.Controls.Add(this.label4);
-            base.Controls.Add(this.edInventarkode);
-            base.Controls.Add(this.label2);
-            base.Controls.Add(this.edMengeSoll);
-            base.Controls.Add(this.edStellplatz);
-            base.Controls.Add(this.laInfo);
-            base.Controls.Add(this.btSpeichern);
-            base.Controls.Add(this.edMenge);
-            base.Controls.Add(this.label5);
-            base.Controls.Add(this.label3);
-            base.Controls.Add(this.edArtikel);
-            base.Controls.Add(this.label1);
-            base.Controls.Add(this.btBeenden);
-            base.MaximizeBox = false;
-            base.MinimizeBox = false;
-            base.Name = "fInventur";
+            this.AutoScaleDimensions = new SizeF(96f, 96f);
+            this.AutoScaleMode = AutoScaleMode.Dpi;
+            this.AutoScroll = true;
+            this.ClientSize = new Size(638, 455);
+            this.ControlBox = false;
+            this.Controls.Add(this.btnStellplatzleeren);
+            this.Controls.Add(this.edMasseinheit);
+            this.Controls.Add(this.edTotale);
+            this.Controls.Add(this.label8);
+            this.Controls.Add(this.edSeriennummer);
+            this.Controls.Add(this.label7);
+            this.Controls.Add(this.label6);
+            this.Controls.Add(this.edMengeRest);
+            this.Controls.Add(this.edDatum);
+            this.Controls.Add(this.label4);
+            this.Controls.Add(this.edInventarkode);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.edMengeSoll);
+            this.Controls.Add(this.edStellplatz);
+            this.Controls.Add(this.laInfo);
+            this.Controls.Add(this.btSpeichern);
+            this.Controls.Add(this.edMenge);
+            this.Controls.Add(this.label5);
+            this.Controls.Add(this.label3);
+            this.Controls.Add(this.edArtikel);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.btBeenden);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "fInventur";
             this.Text = "Inventar";
-            base.WindowState = FormWindowState.Maximized;
-            base.Load += new EventHandler(this.fInventur_Load);
-            base.ResumeLayout(false);
+            this.WindowState = FormWindowState.Maximized;
+            this.Load += new EventHandler(this.fInventur_Load);
+            this.ResumeLayout(false);
         }
         public fInventur()
         {
             this.InitializeComponent();
         }
-        private void btBeenden_Click_1(object sender, EventArgs e)
+        private void btBeenden_Click(object sender, EventArgs e)
         {
-            base.Close();
+            this.Close();
         }
         private void fInventur_Load(object sender, EventArgs e)
         {
@@ -298,10 +298,10 @@ namespace PocketCalnorix
             {
                 // The scan may be a GS1-128 barcode. If it decodes, only its article code is
                 // looked up, and its serial number, if any, is used below.
-                EAN128Barcode eAN128 = uCalnorix.DecodeBarcodeCalnorix(this.edArtikel.Text);
-                if (eAN128 != null)
+                EAN128Barcode oBarcode = uCalnorix.DecodeBarcodeCalnorix(this.edArtikel.Text);
+                if (oBarcode != null)
                 {
-                    this.edArtikel.Text = eAN128.Kodex;
+                    this.edArtikel.Text = oBarcode.Kodex;
                 }
                 // On success the service fills oArtikel through the ref argument, and the code
                 // below reads it without a null check.
@@ -323,9 +323,9 @@ namespace PocketCalnorix
                     // locks and clears the serial field through SetButtonState.
                     this.bOhneSeriennummer = (this.oArtikel.Artseriennummer != 1);
                     this.edSeriennummer.Text = "";
-                    if (this.oArtikel.Artseriennummer == 1 && eAN128 != null && !string.IsNullOrEmpty(eAN128.Snnummer))
+                    if (this.oArtikel.Artseriennummer == 1 && oBarcode != null && !string.IsNullOrEmpty(oBarcode.Snnummer))
                     {
-                        this.edSeriennummer.Text = eAN128.Snnummer;
+                        this.edSeriennummer.Text = oBarcode.Snnummer;
                     }
                     this.TotaleSeriennummern = 0;
                     this.edTotale.Text = this.TotaleSeriennummern.ToString();
